@@ -84,6 +84,7 @@ public class GameManager : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             panelState = !panelState;
+            panelUI.SetActive(panelState);
         }
 
         if (roundEnded)
@@ -180,7 +181,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     bool SaveLocalFile(string fileName, byte[] data)
     {
-        string path = Application.dataPath + "/data/fileName";
+        string path = Application.dataPath + "/data/" + fileName;
         if (File.Exists(path))
         {
             File.Delete(path);
@@ -214,6 +215,11 @@ public class GameManager : MonoBehaviour
         info.GK29 = reader.ReadUInt32();
         info.GK39 = reader.ReadUInt32();
         info.GK49 = reader.ReadUInt32();
+        PlayerPrefs.SetInt("K9", (int)info.GK9);
+        PlayerPrefs.SetInt("K19", (int)info.GK19);
+        PlayerPrefs.SetInt("K29", (int)info.GK29);
+        PlayerPrefs.SetInt("K39", (int)info.GK39);
+        PlayerPrefs.SetInt("K49", (int)info.GK49);
     }
 
     /// <summary>
@@ -221,7 +227,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public byte[] GetLocalFile(string FileName)
     {
-        string path = Application.dataPath + "/data/fileName";
+        string path = Application.dataPath + "/data/" + FileName;
         if (!File.Exists(path))
         {
             return null;

@@ -9,6 +9,17 @@ public class LangDropDown : MonoBehaviour
     int index;
     void Awake()
     {
+        drp = GetComponent<Dropdown>();
+        index = System.Array.IndexOf(myLangs, PlayerPrefs.GetString("Language", myLangs[0]));
+        drp.value = index;
+        drp.onValueChanged.AddListener(ChangeLanguage);
+    }
+
+    void ChangeLanguage(int value)
+    {
+        index = value;
+        PlayerPrefs.SetString("Language", myLangs[index]);
+        ApplyLanguageChanges();
     }
 
     void ApplyLanguageChanges()
@@ -19,5 +30,6 @@ public class LangDropDown : MonoBehaviour
 
     private void OnDestroy()
     {
+        drp.onValueChanged.RemoveListener(ChangeLanguage);
     }
 }
