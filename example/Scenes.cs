@@ -70,7 +70,7 @@ public static class Scenes
         GameObject audio = Make("AudioManager");
         AudioManager audioManager = audio.AddComponent<AudioManager>();
         audioManager.music = new[] { Sound(audio, "Music0", 40), Sound(audio, "Music1", 60) };
-        audioManager.soundFx = new[] { Sound(audio, "Win", 1), Sound(audio, "Up", 0.3f), Sound(audio, "Down", 0.3f) };
+        audioManager.soundFx = new[] { Sound(audio, "Win", 3), Sound(audio, "Up", 1), Sound(audio, "Down", 1) };
         audioManager.overallMixer = new AudioMixerGroup(Mixer);
 
         GameObject canvas = Make("Advertising");
