@@ -71,7 +71,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void NextPreviousMainMenuAndEscape()
+    public void TheFlowThroughTheScenesNextPreviousMainMenuAndEscape()
     {
         Play.Start();
         Play.Do("click NewGame", "click Previous", "click Next");
