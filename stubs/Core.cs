@@ -56,8 +56,8 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components) if (c is T t) return t;
-            return default(T);
+            T[] found = GetComponents<T>();
+            return found.Length > 0 ? found[0] : default(T);
         }
 
         public T[] GetComponents<T>()
@@ -116,7 +116,7 @@ namespace UnityEngine
         public Vector3 position { get; set; }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
 
         public void SetParent(Transform newParent)
         {

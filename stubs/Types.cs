@@ -19,7 +19,6 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -61,15 +60,13 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-        public static float time { get { return (float)Engine.time; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
     }
 
     public enum KeyCode { None, Return, Escape, Space }
 
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get { return new Vector3(0, 0, 0); } }
         public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
     }
 
