@@ -66,9 +66,15 @@ public static class Program
         if (control is Dropdown dropdown)
         {
             int index = dropdown.options.FindIndex(o => o.text == value);
-            dropdown.value = index >= 0 ? index : int.Parse(value);
+            if (index < 0 && (!int.TryParse(value, out index) || index < 0 || index >= dropdown.options.Count)) return false;
+            dropdown.value = index;
         }
-        else if (control is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+        else if (control is Slider slider)
+        {
+            float number;
+            if (!float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return false;
+            slider.value = number;
+        }
         else if (control is Toggle toggle) toggle.isOn = value == "on";
         return true;
     }
