@@ -65,9 +65,8 @@ public class AudioManager : MonoBehaviour
     public void PlayMusic()
     {
         int randomMusic = Random.Range(0, music.Length);
-        // With a single track this loop never exits because the only index always equals
-        // lastRandom.
-        while (randomMusic == lastRandom)
+        // A single track has no other index to pick, so it may repeat.
+        while (randomMusic == lastRandom && music.Length > 1)
         {
             randomMusic = Random.Range(0, music.Length);
         }

@@ -71,9 +71,18 @@ class CSJFullscreenADMgr : CADManager<CSJFullscreenADMgr>
     //预加载全屏广告
     public override void ADLoad(string userID)
     {
-        // No null check or try here: calling before InitSDK has set up the bridge throws a
-        // NullReferenceException. The 2 selects screen orientation for the bridge.
-        _ttADJC.CallStatic("loadFullScreenAd", ADUINTFULL, 2/*横竖屏*/);
+        if (_ttADJC != null)
+        {
+            try
+            {
+                // The 2 selects screen orientation for the bridge.
+                _ttADJC.CallStatic("loadFullScreenAd", ADUINTFULL, 2/*横竖屏*/);
+            }
+            catch (System.Exception ex)
+            {
+                Debug.Log(gameObject.name + "ADLoad Error: " + ex.Message);
+            }
+        }
     }
 
     //播放全屏广告
@@ -81,8 +90,18 @@ class CSJFullscreenADMgr : CADManager<CSJFullscreenADMgr>
     {
         bool isPlayed = false;
         // Unlike the AdUnion adapters, base.ADShow is never called and there is no cache check or
-        // reload; the bridge's own bool is returned.
-        isPlayed = _ttADJC.CallStatic<bool>("showFullScreenAd");
+        // reload; the bridge's own bool is returned, or false with no bridge or on an error.
+        if (_ttADJC != null)
+        {
+            try
+            {
+                isPlayed = _ttADJC.CallStatic<bool>("showFullScreenAd");
+            }
+            catch (System.Exception ex)
+            {
+                Debug.LogError(gameObject.name + " ADShow Error:" + ex.Message);
+            }
+        }
         Debug.Log(isPlayed);
         return isPlayed;
     }

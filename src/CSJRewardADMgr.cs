@@ -55,12 +55,34 @@ class CSJRewardADMgr : CADManager<CSJRewardADMgr>
 
     public override void ADLoad(string userID)
     {
-        _ttADJC.CallStatic("loadRewardVideoAd", ADUINTREWARD, 2/*横竖屏*/);
+        if (_ttADJC != null)
+        {
+            try
+            {
+                _ttADJC.CallStatic("loadRewardVideoAd", ADUINTREWARD, 2/*横竖屏*/);
+            }
+            catch (System.Exception ex)
+            {
+                Debug.Log(gameObject.name + "ADLoad Error: " + ex.Message);
+            }
+        }
     }
 
     public override bool ADShow()
     {
-        return _ttADJC.CallStatic<bool>("showRewardVideoAd");
+        if (_ttADJC != null)
+        {
+            try
+            {
+                return _ttADJC.CallStatic<bool>("showRewardVideoAd");
+            }
+            catch (System.Exception ex)
+            {
+                Debug.LogError(gameObject.name + " ADShow Error:" + ex.Message);
+                return false;
+            }
+        }
+        return false;
     }
 
     public override bool HasCached()

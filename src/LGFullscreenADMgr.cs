@@ -7,8 +7,8 @@ using UnityEngine;
 public class LGFullscreenADMgr : CADManager<LGFullscreenADMgr>
 {
     /// <summary>
-    /// Bridge handle; stays null until InitSDK finds the bridge class, and ADLoad and ADShow use it
-    /// without a null check.
+    /// Bridge handle; stays null until InitSDK finds the bridge class, and ADLoad and ADShow do
+    /// nothing without it.
     /// </summary>
     private AndroidJavaClass _lgADJC;
     /// <summary>
@@ -96,13 +96,34 @@ public class LGFullscreenADMgr : CADManager<LGFullscreenADMgr>
         Debug.Log(gameObject.name + " ADLoad:");
         // Uses the position ID that is current at call time, so SetPOSID can change it between
         // loads.
-        _lgADJC.CallStatic("loadFullScreenAd", ADUINTFULL, 2);
+        if (_lgADJC != null)
+        {
+            try
+            {
+                _lgADJC.CallStatic("loadFullScreenAd", ADUINTFULL, 2);
+            }
+            catch (Exception e)
+            {
+                Debug.Log(gameObject.name + " ADLoad Error: " + e.Message);
+            }
+        }
     }
 
     public override bool ADShow()
     {
         Debug.Log("LG Full ADShow");
-        bool isShown = _lgADJC.CallStatic<bool>("showFullScreenAd");
+        bool isShown = false;
+        if (_lgADJC != null)
+        {
+            try
+            {
+                isShown = _lgADJC.CallStatic<bool>("showFullScreenAd");
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(gameObject.name + " ADShow Error:" + e.Message);
+            }
+        }
         return isShown;
     }
 

@@ -7,8 +7,8 @@ using UnityEngine;
 public class LGRewardADMgr : CADManager<LGRewardADMgr>
 {
     /// <summary>
-    /// Bridge handle; stays null until InitSDK finds the bridge class, and ADLoad and ADShow use it
-    /// without a null check.
+    /// Bridge handle; stays null until InitSDK finds the bridge class, and ADLoad and ADShow do
+    /// nothing without it.
     /// </summary>
     private AndroidJavaClass _lgADJC;
     /// <summary>
@@ -92,13 +92,34 @@ public class LGRewardADMgr : CADManager<LGRewardADMgr>
     {
         Debug.Log(gameObject.name + " ADLoad:");
         // The user ID is passed on to the native load call for the rewarded video.
-        _lgADJC.CallStatic("loadVideoAd", ADUINTREWARD, 2, userId);
+        if (_lgADJC != null)
+        {
+            try
+            {
+                _lgADJC.CallStatic("loadVideoAd", ADUINTREWARD, 2, userId);
+            }
+            catch (Exception e)
+            {
+                Debug.Log(gameObject.name + " ADLoad Error: " + e.Message);
+            }
+        }
     }
 
     public override bool ADShow()
     {
         Debug.Log("LG Reward ADShow:");
-        bool isShown = _lgADJC.CallStatic<bool>("showVideoAd");
+        bool isShown = false;
+        if (_lgADJC != null)
+        {
+            try
+            {
+                isShown = _lgADJC.CallStatic<bool>("showVideoAd");
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(gameObject.name + " ADShow Error:" + e.Message);
+            }
+        }
         return isShown;
     }
 

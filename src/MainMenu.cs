@@ -81,13 +81,13 @@ public class MainMenu : MonoBehaviour
 
     public void SelectLevelPanel()
     {
-        activePanel = !activePanel;
+        activePanel = !selectLevelPanel.activeSelf;
         selectLevelPanel.SetActive(activePanel);
     }
 
     public void SettingsPanel()
     {
-        activePanel = !activePanel;
+        activePanel = !settingsPanel.activeSelf;
         settingsPanel.SetActive(activePanel);
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using CSJ;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,6 +23,11 @@ public class MenuTests
         Play.Do("wait " + playing.clip.length);
         Assert.False(playing.isPlaying);
         Assert.Single(music, m => m.isPlaying);
+
+        AudioSource only = music.Single(m => m.isPlaying);
+        AudioManager.instance.music = new[] { only };
+        Assert.True(Task.Run(() => Play.Do("wait " + (2 * only.clip.length + 1))).Wait(30000));
+        Assert.True(only.isPlaying);
     }
 
     [Theory]
