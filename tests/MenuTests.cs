@@ -22,9 +22,8 @@ public class MenuTests
         AudioSource playing = music.Single(m => m.isPlaying);
         Play.Do("wait " + playing.clip.length);
         Assert.False(playing.isPlaying);
-        Assert.Single(music, m => m.isPlaying);
+        AudioSource only = Assert.Single(music, m => m.isPlaying);
 
-        AudioSource only = music.Single(m => m.isPlaying);
         AudioManager.instance.music = new[] { only };
         Assert.True(Task.Run(() => Play.Do("wait " + (2 * only.clip.length + 1))).Wait(30000));
         Assert.True(only.isPlaying);
