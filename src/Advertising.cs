@@ -147,7 +147,7 @@ public class Advertising : MonoBehaviour
             {
                 // When nothing is cached, a load is requested by type code instead; the ad is not
                 // shown on this call.
-                SingletonComponent<ADMgr>.Instance.LoadAD(402);
+                SingletonComponent<ADMgr>.Instance.LoadAD((int)EADSDKType.CSJFullscreen);
             }
         }
     }
@@ -172,7 +172,7 @@ public class Advertising : MonoBehaviour
         {
             if (SingletonComponent<ADMgr>.Instance != null)
             {
-                SingletonComponent<ADMgr>.Instance.LoadAD(403);
+                SingletonComponent<ADMgr>.Instance.LoadAD((int)EADSDKType.CSJBanner);
             }
         }
     }
@@ -202,7 +202,7 @@ public class Advertising : MonoBehaviour
             if (SingletonComponent<ADMgr>.Instance != null)
             {
                 Debug.Log("总管理开始加载");
-                SingletonComponent<ADMgr>.Instance.LoadAD(401);
+                SingletonComponent<ADMgr>.Instance.LoadAD((int)EADSDKType.CSJReward);
             }
         }
     }
